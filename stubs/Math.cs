@@ -33,7 +33,6 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 up => new Vector3(0, 1, 0);
         public static Vector3 down => new Vector3(0, -1, 0);
         public static Vector3 left => new Vector3(-1, 0, 0);
@@ -144,7 +143,7 @@ namespace UnityEngine
         /// <summary>
         /// From min up to, but not including, max.
         /// </summary>
-        public static int Range(int min, int max) => max <= min ? min : s_random.Next(min, max);
+        public static int Range(int min, int max) => s_random.Next(min, max);
 
         public static float Range(float min, float max) => min + (float)s_random.NextDouble() * (max - min);
     }
