@@ -148,9 +148,8 @@ public static class Example
     {
         string[] words = (line + " - - - -").Split(' ', StringSplitOptions.RemoveEmptyEntries);
         float Number(int index) => float.Parse(words[index], CultureInfo.InvariantCulture);
-        Vector3 here = player.transform.position;
-        Collider[] colliders = UnityEngine.Object.FindObjectsOfType<Collider>();
-        Collider Ahead(string tag) => colliders.Where(c => c.tag == tag && c.transform.position.z >= here.z).OrderBy(c => c.transform.position.z).FirstOrDefault();
+        float here = player.transform.position.z;
+        Collider Ahead(string tag) => Tagged(tag).FirstOrDefault(c => c.transform.position.z >= here);
         int frames = 1;
         try
         {
@@ -168,7 +167,7 @@ public static class Example
                 case "touch down": case "touch move": Input.SetFinger(new Vector2(Number(2), Number(3))); break;
                 case "touch up": Input.SetFinger(null); break;
                 case "land":
-                    s_ground = colliders.Where(c => c.tag == "Untagged" && c.transform.position.z <= here.z).OrderBy(c => c.transform.position.z).LastOrDefault();
+                    s_ground = Tagged("Untagged").LastOrDefault(c => c.transform.position.z <= here);
                     if (!s_ground) return "no tile under the player";
                     Engine.Touch(playerCollider, s_ground, Vector3.up);
                     break;
@@ -201,16 +200,23 @@ public static class Example
         return Status();
     }
 
+    /// <summary>
+    /// The live colliders with that tag, nearest z first; the tiles are the untagged ones.
+    /// </summary>
+    public static Collider[] Tagged(string tag)
+    {
+        return UnityEngine.Object.FindObjectsOfType<Collider>().Where(c => c.tag == tag).OrderBy(c => c.transform.position.z).ToArray();
+    }
+
     private static string Status()
     {
-        Collider[] colliders = UnityEngine.Object.FindObjectsOfType<Collider>();
-        Collider[] tiles = colliders.Where(c => c.tag == "Untagged").OrderBy(c => c.transform.position.z).ToArray();
+        Collider[] tiles = Tagged("Untagged");
         string panels = string.Join(", ", new[] { mainMenu, gameplayUI, gameOver, levelWarning }.Where(p => p.activeSelf).Select(p => p.name));
         animator.values.TryGetValue("Grounded", out object grounded);
         return $"t {Time.time:F2} | level {PlayerManager.level} | {events.m_scoreText.text} | {events.m_soapScoreText.text} | {events.m_controlsText.text} | panels: {panels}\n"
             + $"  player {player.transform.position} speed {controller.characterSpeed:F2} grounded {grounded} vy {body.velocity.y:F2} clip {audio.played.LastOrDefault()?.name}"
             + $" triggers [{string.Join(" ", animator.triggers)}] | tiles {tiles.Length} newest {tiles.Last().transform.position}"
-            + $" | obstacles {colliders.Count(c => c.tag == "Obstacle")} soaps {colliders.Count(c => c.tag == "Soap")}"
+            + $" | obstacles {Tagged("Obstacle").Length} soaps {Tagged("Soap").Length}"
             + $" | camera {follow.followMode} offset {follow.offset} range {look.m_RotationRange} | light {sun.transform.rotation.eulerAngles}";
     }
 }

@@ -21,8 +21,7 @@ public class GameTests
     private static string LastClip() => Example.audio.played.Last().name;
     private static float Velocity() => Example.body.velocity.y;
 
-    private static GameObject[] Tagged(string tag) => Object.FindObjectsOfType<Collider>()
-        .Where(c => c.tag == tag).Select(c => c.gameObject).OrderBy(o => o.transform.position.z).ToArray();
+    private static GameObject[] Tagged(string tag) => Example.Tagged(tag).Select(c => c.gameObject).ToArray();
 
     /// <summary>
     /// Runs frames until a new tile comes ahead.
