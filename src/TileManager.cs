@@ -76,8 +76,9 @@ public class TileManager : MonoBehaviour
     private void SpawnDeleteTiles()
     {
         // For example, with 49.99 unit tiles and 2 tiles, the next spawn comes once the player is
-        // more than 49.99 units past the start of the last tile.
-        if (m_playerTransform.position.z - (lastTileLength) > zOffset - (numberOfTiles * lastTileLength))
+        // more than 49.99 units past the start of the last tile. Level 4 keeps numberOfTiles2.
+        int tileCount = PlayerManager.level == 4 ? numberOfTiles2 : numberOfTiles;
+        if (m_playerTransform.position.z - (lastTileLength) > zOffset - (tileCount * lastTileLength))
         {
             if (PlayerManager.level == 4)
             {
@@ -106,9 +107,12 @@ public class TileManager : MonoBehaviour
                 }
             }
 
-            // Each new tile replaces the oldest one, so the number of active tiles stays at
-            // numberOfTiles.
-            DeleteTile();
+            // The oldest tiles are deleted until the level's count is left, so the number of
+            // active tiles stays at numberOfTiles, or numberOfTiles2 in level 4.
+            while (activeTiles.Count > tileCount)
+            {
+                DeleteTile();
+            }
         }
     }
 }

@@ -24,16 +24,16 @@ public class GameTests
     private static GameObject[] Tagged(string tag) => Example.Tagged(tag).Select(c => c.gameObject).ToArray();
 
     /// <summary>
-    /// Runs frames until a new tile comes ahead.
+    /// Runs frames until a new tile comes ahead, and checks how many tiles are left.
     /// </summary>
-    private static GameObject NextTile()
+    private static GameObject NextTile(int count = 2)
     {
         GameObject newest = Tagged("Untagged").Last();
         for (int i = 0; i < 3600 && Tagged("Untagged").Last() == newest; i++)
         {
             Engine.Frame();
         }
-        Assert.Equal(2, Tagged("Untagged").Length);
+        Assert.Equal(count, Tagged("Untagged").Length);
         return Tagged("Untagged").Last();
     }
 
@@ -241,10 +241,16 @@ public class GameTests
         Assert.Equal("Tile 3(Clone)", NextTile().name);
 
         PlayerManager.level = 4;
-        GameObject platform = NextTile();
+        GameObject platform = NextTile(3);
         Assert.Equal("Tile 4(Clone)", platform.name);
         Assert.InRange(platform.transform.position.y, 0.5f, 3.5f);
-        Assert.Equal(10, NextTile().transform.position.z - platform.transform.position.z, 0.01);
+        Assert.Equal(10, NextTile(4).transform.position.z - platform.transform.position.z, 0.01);
+        NextTile(4);
+        Assert.InRange(Example.player.transform.position.z, Tagged("Untagged")[0].transform.position.z, Tagged("Untagged")[1].transform.position.z);
+
+        PlayerManager.level = 1;
+        NextTile(2);
+        Assert.InRange(Example.player.transform.position.z, Tagged("Untagged")[0].transform.position.z, Tagged("Untagged")[1].transform.position.z);
     }
 
     [Fact]
