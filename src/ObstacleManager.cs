@@ -94,7 +94,7 @@ public class ObstacleManager : MonoBehaviour
     {
         if (obstacleIndex == 4 || obstacleIndex == 3)
         {
-            Random.Range(2.5f, 5f);
+            zOffset += Random.Range(2.5f, 5f);
         }
 
         GameObject go = Instantiate(obstaclesLevel3[obstacleIndex], new Vector3(0, obstaclesLevel3[obstacleIndex].transform.position.y + 2, zOffset), obstaclesLevel3[obstacleIndex].transform.rotation);

@@ -287,7 +287,11 @@ public class PlayerAnimatorController : MonoBehaviour
             if (!m_isGrounded && m_crouchInput)
             {
                 m_rigidBody.AddForce(Vector3.down * 0.3f, ForceMode.VelocityChange);
-                PlaySound("Down");
+                // Played once a drop, so the clip is not restarted every frame.
+                if (m_characterAudioSource.clip != downAudioClip)
+                {
+                    PlaySound("Down");
+                }
             }
         }
         else if (PlayerManager.level == 3)

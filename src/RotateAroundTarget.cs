@@ -65,8 +65,8 @@ public class RotateAroundTarget : MonoBehaviour
         float rAngle = currentRotation * Mathf.Deg2Rad;
         m_followTarget.offset.x = rotationRadius * Mathf.Sin(rAngle);
 
-        // In level 3 the z offset is left as CameraSetting2D set it.
-        if (PlayerManager.level!=3)
+        // In levels 3 and 4 the z offset is left as CameraSetting2D set it.
+        if (PlayerManager.level<3)
         {
             m_followTarget.offset.z = rotationRadius * Mathf.Cos(rAngle);
         }        
